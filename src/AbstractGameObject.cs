@@ -1,0 +1,15 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+/// <summary>
+/// Base for pooled menu objects; reset is called when an object is taken back out of the pool.
+/// </summary>
+[Serializable]
+public class AbstractGameObject : MonoBehaviour
+{
+	public float speed;
+	public virtual void reset()
+	{
+	}
+}
