@@ -9,7 +9,17 @@ using UnityEngine;
 public class AbstractGameObject : MonoBehaviour
 {
 	public float speed;
+	public virtual int state
+	{
+		get
+		{
+			return 0;
+		}
+	}
 	public virtual void reset()
+	{
+	}
+	public virtual void changeState()
 	{
 	}
 }

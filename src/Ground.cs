@@ -7,7 +7,7 @@ public class Ground : MonoBehaviour
     {
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         // The ground is pinned to x = 0, y = -3.6 every frame, which undoes any movement from
         // physics or other scripts.

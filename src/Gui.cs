@@ -44,7 +44,7 @@ public class Gui : MonoBehaviour
     public Texture2D wonImage;
     public Texture2D lostImage;
 
-    public override void Start()
+    public virtual void Start()
     {
 
         // The interstitial is requested when the level starts, so it has time to load before the
@@ -76,7 +76,7 @@ public class Gui : MonoBehaviour
         Constants.showWon = false;
     }
 
-    public override void OnGUI()
+    public virtual void OnGUI()
     {
         // Sizes are recomputed on every GUI pass so the layout follows resolution changes. The
         // progress bar x is then overwritten further down.
@@ -185,7 +185,7 @@ public class Gui : MonoBehaviour
         this._progressBarRect = new Rect(380.0f / 1280 * Screen.width, 26.0f / 960 * Screen.height, 90.0f / 1280 * Screen.width, 40.0f / 960 * Screen.height);
     }
 
-    public override void OnApplicationQuit()
+    public virtual void OnApplicationQuit()
     {
         // Mobile platforms write the model to an XML file under persistentDataPath. Every other
         // platform uses SaveWeb.

@@ -48,7 +48,7 @@ public class GunMovement : MonoBehaviour
     private bool fire;
     private bool up;
 
-    public override void Start()
+    public virtual void Start()
     {
         this.audioManager = ((AudioManager)GameObject.Find("AudioManager").GetComponent(typeof(AudioManager)));
         aim.renderer.enabled = false;
@@ -82,7 +82,7 @@ public class GunMovement : MonoBehaviour
     /// <summary>
     /// Guarded so that repeated hits, or hits after a win, trigger the loss sequence only once.
     /// </summary>
-    public override void destroyed()
+    public virtual void destroyed()
     {
         if (!lostGame && !_destroyed && !_lvlCompleted)
         {
@@ -147,7 +147,7 @@ public class GunMovement : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if(lostGame && !_destroyed)
             PlayLooseSounds();

@@ -22,7 +22,7 @@ public class UIHelper
 	/// otherwise each axis stretches independently. The callback runs only on the frame the button
 	/// is clicked and is skipped when null.
 	/// </summary>
-	public static void drawButton(float x, float y, float width, float height, GUIStyle style, String text, Boo.Lang.ICallable callBack, bool proportionaly){  
+	public static void drawButton(float x, float y, float width, float height, GUIStyle style, String text, Action callBack, bool proportionaly = false){  
 		// The width cancels out, leaving Screen.width / originWidth; e.g. an 1280 wide screen
 		// gives 2, so a zero width argument yields NaN here.
 		float proportion1 = width / originWidth * Screen.width / width;
@@ -36,7 +36,7 @@ public class UIHelper
 		rect.width = proportionaly ? width * proportion : width / originWidth * Screen.width;
 		rect.height = proportionaly ? height * proportion : height / originHeight * Screen.height;
 		if (GUI.Button (rect, text, style) && !Equals(callBack, null)) 
-			callBack.Call(new object[0]);
+			callBack();
 	}
 
 	public static void drawLabel(float x, float y, float width, float height, String text, GUIStyle style){ 
