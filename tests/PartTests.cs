@@ -34,4 +34,40 @@ public class PartTests : Play
 		Assert.Equal(420, model.score);
 		Assert.Equal(2f, model.gunAmmo);
 	}
+
+	[Fact]
+	public void P2_BannerOpensTheStoreUntilABannerArrives()
+	{
+		Open("GameCompletedScene");
+		Engine.Click(480, 170);
+		Assert.Contains("open amzn://apps/android?s=Example%20Games", Engine.Log);
+		MoreGamers.OnBannerReceived(null, new MG.Events.EventBannerArgs { ClickURL = "http://ads.example/offer", Image = new Texture2D(1, 1) { name = "offer" } });
+		Engine.Click(480, 170);
+		Assert.True(Drawn("offer"));
+		Assert.Contains("open http://ads.example/offer", Engine.Log);
+	}
+
+	static BulletJS Bullet(Vector3 position)
+	{
+		GameObject bullet = new GameObject("Bullet");
+		bullet.transform.position = position;
+		bullet.AddComponent<Collider>();
+		BulletJS script = bullet.AddComponent<BulletJS>();
+		script.Init(null);
+		return script;
+	}
+
+	[Fact]
+	public void P3_BulletIsRemovedAfterItsLifetimeOrOnATrigger()
+	{
+		Open("HelpMenu");
+		BulletJS lasting = Bullet(new Vector3(-5, 0)), hitting = Bullet(new Vector3(5, 0));
+		Engine.Run(1);
+		Assert.True(lasting && hitting);
+		new GameObject("Wall").AddComponent<Collider>().transform.position = new Vector3(5, 0.5f);
+		Engine.Frame();
+		Assert.False(hitting);
+		Engine.Run(4);
+		Assert.False(lasting);
+	}
 }
