@@ -133,7 +133,7 @@ public static class Scenes
 		animator.next["landingRight"] = "GoingRight";
 		ParatrooperScript script = trooper.AddComponent<ParatrooperScript>();
 		script.type = type;
-		script.speed = 0.015f;
+		script.speed = 0.01f;
 		script.fallingSpeed = 0.05f;
 		return trooper.transform;
 	}
