@@ -23,6 +23,7 @@ public class Ammo : MonoBehaviour
 	private Model model;
 	private GameObject gun;
 	private int _killed;
+	private int _killedParatroopers;
 	private Animator _animator;
 	private bool _ableToDestroy = true;
 
@@ -73,6 +74,48 @@ public class Ammo : MonoBehaviour
 			Model.ammoInTheAir -= 1;
 			model.currentKillsWithoutMiss = 0;
 		}
+	}
+
+	/// <summary>
+	/// A live bird or paratrooper touched by the shell dies; a shell above the paratrooper's centre
+	/// hits the parachute. The shell stops there, and each further target it takes scores more.
+	/// </summary>
+	void OnCollisionEnter2D(Collision2D collision)
+	{
+		BirdScript bird = collision.gameObject.GetComponent(typeof(BirdScript)) as BirdScript;
+		ParatrooperScript paratrooper = collision.gameObject.GetComponent(typeof(ParatrooperScript)) as ParatrooperScript;
+		if (bird != null && bird.alive)
+		{
+			bird.changeState();
+			birdCollided = true;
+			model.killedBirdsTotal += 1;
+		}
+		else if (paratrooper != null && paratrooper.alive)
+		{
+			trooperCollided = true;
+			if (transform.position.y > paratrooper.transform.position.y)
+				paratrooper.changeParachuteState();
+			else
+				paratrooper.changeParatrooperState();
+			model.killedParatroopersTotal += 1;
+			_killedParatroopers += 1;
+		}
+		else
+			return;
+
+		_killed += 1;
+		_animator.speed = 1;
+		audio1.clip = hitSound;
+		audio1.Play();
+		// Extra points for several targets with one round.
+		model.score += 10 * _killed;
+		model.currentKillsWithoutMiss += 1;
+		model.fbMedal = true;
+		if (model.currentKillsWithoutMiss >= 20)
+			model.twKillsNoMiss = true;
+		if (_killedParatroopers >= 3)
+			model.threeParaInRound = true;
+		calculateUpgradePoints();
 	}
 
 	void OnCollisionExit2D(Collision2D collision)

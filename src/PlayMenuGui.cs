@@ -263,6 +263,9 @@ public class PlayMenuGui : MonoBehaviour{
 		UIHelper.drawButton(505,390,70,40,
 							   buttonTextStyle, "More Games", onMoreGames, false);
 
+		UIHelper.drawButton(540,10,80,25,
+							   buttonTextStyle, Texts.playMenuReset, onResetClick, false);
+
 		if(_showMap)
 			levelSelectString = "Level Select";
 		else

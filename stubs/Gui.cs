@@ -37,10 +37,14 @@ namespace UnityEngine
 			Record("Label", text, position);
 		}
 
-		/// <summary>True for the first button drawn under the mouse on the frame its button goes up.</summary>
+		/// <summary>
+		/// True for the first button drawn under the mouse on the frame its button goes up. One with
+		/// no text is recorded by its style's background.
+		/// </summary>
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			Rect onScreen = Record("Button", text, position);
+			Texture2D background = style.normal.background;
+			Rect onScreen = Record("Button", text == "" && background != null ? background.name : text, position);
 			if (clickUsed || !Input.mouseUp || !onScreen.Contains(Input.mouse))
 				return false;
 			clickUsed = true;

@@ -209,4 +209,72 @@ public class GameTests : Play
 		ParatrooperScript trooper = Live<ParatrooperScript>().First();
 		Assert.Equal(new[] { 0.25f, 0.5f, 0.25f, 0.25f, 0.25f }, new[] { audio.effectsStream.volume, audio.musicStream.volume, shell.audio1.volume, shell.audio.volume, trooper.audio.volume });
 	}
+
+	static void Put(Component target, Component shell, float above)
+	{
+		target.transform.position = new Vector3(shell.transform.position.x, shell.transform.position.y + above);
+		Engine.Frame();
+	}
+
+	/// <summary>Fires straight up and puts the first live bird in the shell's way.</summary>
+	static Ammo ShootBird()
+	{
+		while (!Live<BirdScript>().Any(b => b.alive))
+			Engine.Frame();
+		Engine.Click(320, 100);
+		Ammo shell = Live<Ammo>().Single();
+		Put(Live<BirdScript>().First(b => b.alive), shell, 0.3f);
+		return shell;
+	}
+
+	[Fact]
+	public void G4_AShellThatTouchesABirdKillsItAndScoresAndAMissEndsTheStreak()
+	{
+		Level(0);
+		model.score = 240;
+		Ammo shell = ShootBird();
+		BirdScript bird = Live<BirdScript>().Single(b => !b.alive);
+		Assert.Equal("BirdDead", ((Animator)bird.GetComponent(typeof(Animator))).state);
+		Assert.Equal(new object[] { 248, 1, 1, 3f, true }, new object[] { model.score, model.killedBirdsTotal, model.currentKillsWithoutMiss, model.updatePoints, model.fbMedal });
+		float y = bird.transform.position.y;
+		Engine.Run(1.5f);
+		Assert.True(bird.transform.position.y < y - 1);
+		Assert.False(shell);
+		Engine.Click(320, 100);
+		Engine.Run(3);
+		Assert.Equal(0, model.currentKillsWithoutMiss);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory]
+	[InlineData(99, 0, 1)]
+	[InlineData(400, 0, 5)]
+	[InlineData(2350, 0, 17)]
+	[InlineData(2600, 0, 18)]
+	[InlineData(400, 6, 0)]
+	public void G4_UpgradePointsFollowTheScoreTiersLessThoseSpent(int score, int spent, int points)
+	{
+		Level(0);
+		model.score = score - 8;
+		model.gunFireRate = spent;
+		ShootBird();
+		Assert.Equal(points, model.updatePoints);
+	}
+
+	[Fact]
+	public void G4_OneShellTakesSeveralTargetsButNoDeadOne()
+	{
+		Level(0);
+		Engine.Run(7);
+		ParatrooperScript[] troopers = Live<ParatrooperScript>().Take(3).ToArray();
+		Engine.Click(320, 100);
+		Ammo shell = Live<Ammo>().Single();
+		Put(troopers[0], shell, 0.3f);
+		Put(troopers[1], shell, -0.3f);
+		Put(troopers[2], shell, 0);
+		Put(troopers[0], shell, 3);
+		Put(troopers[0], shell, 0);
+		Assert.Equal(new[] { "DeadWithParachute", "ParachuteDestroyed", "DeadWithParachute" }, troopers.Select(t => ((Animator)t.GetComponent(typeof(Animator))).state));
+		Assert.Equal(new object[] { 60, 3, true }, new object[] { model.score, model.killedParatroopersTotal, model.threeParaInRound });
+	}
 }

@@ -161,6 +161,23 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void J6_ResetClearsAllProgress()
+	{
+		Open("PlayMenu");
+		model.score = 500;
+		model.currentLvlIndex = model.maxCompletedLvlIndex = 4;
+		model.gunAmmo = 2;
+		model.SaveWeb();
+		Click("Level Select");
+		Assert.Equal(4, Engine.Drawn.Count(d => d.text == "levelCompletedPointer"));
+		Click(Texts.playMenuReset);
+		Assert.Equal(0, Engine.Drawn.Count(d => d.text == "levelCompletedPointer"));
+		Assert.Equal(new[] { 0, 0 }, new[] { PlayerPrefs.GetInt("score"), PlayerPrefs.GetInt("maxCompletedLvlIndex") });
+		Reopen("MainMenu");
+		Assert.Equal(new object[] { 0, 0, 0, 0f }, new object[] { model.score, model.currentLvlIndex, model.maxCompletedLvlIndex, model.gunAmmo });
+	}
+
+	[Fact]
 	public void J7_MedalsShowEarnedAndLockedWithTheirDescriptions()
 	{
 		Open("PlayMenu");
