@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static List<Drawing> Drawn = new List<Drawing>();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Object> destroys = new List<Object>();
+		internal static readonly List<GameObject> destroys = new List<GameObject>();
 		internal static readonly List<Invoke> invokes = new List<Invoke>();
 		internal static long frame;
 		internal static string pendingLevel;
@@ -100,7 +100,7 @@ namespace UnityEngine
 			GUI.Begin();
 			foreach (MonoBehaviour b in running)
 				Send(b, "OnGUI");
-			foreach (Object o in destroys)
+			foreach (GameObject o in destroys)
 				Remove(o);
 			destroys.Clear();
 			if (pendingQuit)
@@ -237,16 +237,8 @@ namespace UnityEngine
 			return box is Collider2D ? ((Collider2D)box).bounds : ((Collider)box).bounds;
 		}
 
-		static void Remove(Object o)
+		static void Remove(GameObject gameObject)
 		{
-			GameObject gameObject = o as GameObject;
-			if (gameObject == null)
-			{
-				Component component = (Component)o;
-				component.gameObject.components.Remove(component);
-				component.destroyed = true;
-				return;
-			}
 			gameObject.destroyed = true;
 			foreach (Component c in gameObject.components)
 				c.destroyed = true;

@@ -17,10 +17,10 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
-		/// <summary>Carried out at the end of the frame.</summary>
+		/// <summary>Carried out at the end of the frame; the scripts destroy whole game objects.</summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.destroys.Add(obj);
+			Engine.destroys.Add((GameObject)obj);
 		}
 
 		public static implicit operator bool(Object obj)
@@ -143,7 +143,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	/// <summary>Orthographic only; the view is centred on the transform.</summary>

@@ -16,6 +16,22 @@ public class GameTests : Play
 		Click("Play");
 	}
 
+	/// <summary>Opens GameScene with the first level's time and quotas replaced while play runs.</summary>
+	void PlayFirstLevelAs(LevelVO level, Action play)
+	{
+		object first = Model.levelsVOs[0];
+		Model.levelsVOs[0] = level;
+		try
+		{
+			Open("GameScene");
+			play();
+		}
+		finally
+		{
+			Model.levelsVOs[0] = first;
+		}
+	}
+
 	/// <summary>Each bird Main launches stands on a spawn point at the edge of the view for one frame.</summary>
 	static List<BirdScript> Launches(float seconds)
 	{
@@ -31,19 +47,10 @@ public class GameTests : Play
 	[Fact]
 	public void G1_BirdsOfTheLevelsKindsComeFromBothSidesUpToTheirQuotas()
 	{
-		object level = Model.levelsVOs[0];
-		Model.levelsVOs[0] = new LevelVO(25, 3, 2, 2, 1.8f);
-		try
-		{
-			Open("GameScene");
-			List<BirdScript> launches = Launches(20);
-			Assert.Equal(new[] { 0, 0, 0, 1, 1, 2, 2 }, launches.Select(b => b.type).OrderBy(t => t));
-			Assert.Equal(new[] { -1, 1 }, launches.Select(b => Math.Sign(b.transform.position.x)).Distinct().OrderBy(s => s));
-		}
-		finally
-		{
-			Model.levelsVOs[0] = level;
-		}
+		List<BirdScript> launches = null;
+		PlayFirstLevelAs(new LevelVO(25, 3, 2, 2, 1.8f), () => launches = Launches(20));
+		Assert.Equal(new[] { 0, 0, 0, 1, 1, 2, 2 }, launches.Select(b => b.type).OrderBy(t => t));
+		Assert.Equal(new[] { -1, 1 }, launches.Select(b => Math.Sign(b.transform.position.x)).Distinct().OrderBy(s => s));
 	}
 
 	[Fact]
@@ -67,18 +74,8 @@ public class GameTests : Play
 	[Fact]
 	public void G2_ABomberDropsThreeParatroopers()
 	{
-		object level = Model.levelsVOs[0];
-		Model.levelsVOs[0] = new LevelVO(25, 0, 0, 1, 1.8f);
-		try
-		{
-			Open("GameScene");
-			Engine.Run(6);
-			Assert.Equal(3, Live<ParatrooperScript>().Length);
-		}
-		finally
-		{
-			Model.levelsVOs[0] = level;
-		}
+		PlayFirstLevelAs(new LevelVO(25, 0, 0, 1, 1.8f), () => Engine.Run(6));
+		Assert.Equal(3, Live<ParatrooperScript>().Length);
 	}
 
 	[Fact]
@@ -167,11 +164,12 @@ public class GameTests : Play
 			Engine.Frame();
 			lost |= Drawn("You lost") && Drawn("lostImage");
 			AudioManager audio = Live<AudioManager>().SingleOrDefault();
-			if (audio != null && audio.effectsStream.isPlaying && !sounds.Contains(audio.effectsStream.clip.name))
-				sounds.Add(audio.effectsStream.clip.name);
+			foreach (AudioSource source in audio == null ? new AudioSource[0] : new[] { audio.effectsStream, audio.musicStream })
+				if (source.isPlaying && !sounds.Contains(source.clip.name))
+					sounds.Add(source.clip.name);
 		}
 		Assert.True(lost);
-		Assert.Equal(new[] { "clips0", "clips1", "clips2" }, sounds);
+		Assert.Equal(new[] { "music", "clips0", "clips1", "clips2", "looseSound" }, sounds);
 		Assert.Equal(new[] { "PlayMenu", "2" }, new[] { Engine.Scene, model.currentLvlIndex.ToString() });
 	}
 
