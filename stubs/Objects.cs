@@ -188,15 +188,14 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// One layer. lengths (clip seconds, 1 unless given) and next (when state A's clip ends, go to
-	/// state B) stand for the controller asset.
+	/// One layer, every clip a second long; next (when state A's clip ends, go to state B) stands for
+	/// the controller asset.
 	/// </summary>
 	public class Animator : Component
 	{
 		public float speed = 1;
 		public string state = "";
 		public float normalizedTime;
-		public Dictionary<string, float> lengths = new Dictionary<string, float>();
 		public Dictionary<string, string> next = new Dictionary<string, string>();
 
 		public void Play(string stateName, int layer, float time)
@@ -217,18 +216,12 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			return new AnimatorStateInfo { name = state, normalizedTime = normalizedTime, length = Length() };
-		}
-
-		float Length()
-		{
-			float length;
-			return lengths.TryGetValue(state, out length) ? length : 1;
+			return new AnimatorStateInfo { name = state, normalizedTime = normalizedTime, length = 1 };
 		}
 
 		internal void Advance()
 		{
-			normalizedTime += Time.deltaTime * speed / Length();
+			normalizedTime += Time.deltaTime * speed;
 			string following;
 			if (normalizedTime >= 1 && next.TryGetValue(state, out following))
 				Play(following, 0, 0);
