@@ -1,5 +1,6 @@
-// The host: plays the engine's part for the scripts in src/. It builds the named scene (Scenes.cs),
-// runs its frames at 60 a second, turns typed commands into input and prints what happens.
+// The host: plays the engine's part for the scripts in src/. It builds each scene the scripts load
+// (Scenes.cs), starting at MainMenu, runs its frames at 60 a second, turns typed commands into input
+// and prints what happens.
 using System;
 using System.Globalization;
 using System.IO;
@@ -9,19 +10,17 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string scene = "MainMenu";
 		RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		for (int i = 0; i < args.Length; i++)
-			if (args[i] == "--platform" && i + 1 < args.Length)
+		for (int i = 0; i + 1 < args.Length; i++)
+			if (args[i] == "--platform")
 				platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]);
-			else
-				scene = args[i];
 		string data = Path.GetFullPath("data");
 		Directory.CreateDirectory(data);
 		Engine.Out = Console.Out;
 		Engine.Error = Console.Error;
 		Engine.Loader = Scenes.Build;
-		Engine.Start(data, scene, platform);
+		// The game starts at the main menu, the only scene that loads the saved progress.
+		Engine.Start(data, "MainMenu", platform);
 		string line;
 		while (!Engine.Quitted && (line = Console.ReadLine()) != null)
 		{
@@ -52,9 +51,10 @@ public static class Program
 			case "hold": Engine.Hold(Key(words[1])); break;
 			case "release": Engine.Release(Key(words[1])); break;
 			case "wait": Engine.Run(Number(words[1])); break;
+			case "load": Application.LoadLevel(words[1]); Engine.Frame(); break;
 			case "show": Show(); break;
 			case "quit": Application.Quit(); Engine.Frame(); break;
-			default: Console.Error.WriteLine("unknown command " + words[0] + ": click X Y, move X Y, press KEY, hold KEY, release KEY, wait SECONDS, show, quit"); break;
+			default: Console.Error.WriteLine("unknown command " + words[0] + ": click X Y, move X Y, press KEY, hold KEY, release KEY, wait SECONDS, load SCENE, show, quit"); break;
 		}
 		// A scene loaded at the end of the last frame gets its first frame, so show finds it drawn.
 		if (Engine.Scene != scene && !Engine.Quitted)
