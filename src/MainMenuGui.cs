@@ -216,6 +216,7 @@ public class MainMenuGui : MonoBehaviour
 		this.model = Model.getInstance();
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
+			this.model.reset();
 			Model.Load(Path.Combine(Application.persistentDataPath, "model.xml"));
 		}
 		else

@@ -151,6 +151,21 @@ public class GameTests : Play
 		Engine.Run(3.5f);
 		Assert.Equal("GameCompletedScene", Engine.Scene);
 		Assert.True(model.completeGame);
+		Reopen("MainMenu");
+		Assert.Equal(new object[] { true, 21 }, new object[] { model.completeGame, model.currentLvlIndex });
+	}
+
+	[Fact]
+	public void G5_OnAPhoneTheFirstWinIsKeptInModelXml()
+	{
+		Open("MainMenu", RuntimePlatform.Android);
+		Click(Texts.mainMenuPlay);
+		model.lvlTime = 2;
+		Engine.Run(3.5f);
+		Assert.Equal("PlayMenu", Engine.Scene);
+		Assert.Contains("FileNotFoundException", Assert.Single(Engine.Errors));
+		Reopen("MainMenu", RuntimePlatform.Android);
+		Assert.Equal(new[] { 1, 1 }, new[] { model.currentLvlIndex, model.maxCompletedLvlIndex });
 	}
 
 	[Fact]
