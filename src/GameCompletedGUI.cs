@@ -38,6 +38,7 @@ public class GameCompletedGUI : MonoBehaviour {
 		
 		audioManager = (AudioManager)GameObject.Find("AudioManager").GetComponent(typeof(AudioManager));
 		model = Model.getInstance();
+		OnApplicationQuit();
 	}
 	
 	//BACK to Menu
@@ -107,5 +108,15 @@ public class GameCompletedGUI : MonoBehaviour {
 	private void onBackClick(){
 		audioManager.playClickSound();
 		Application.LoadLevel("MainMenu");
+	}
+	
+	/// <summary>
+	/// Mobile builds save model.xml under the persistent data path, and other platforms use
+	/// SaveWeb; Start calls it too, so the completed game is kept.
+	/// </summary>
+	public virtual void OnApplicationQuit(){
+		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+			model.Save(System.IO.Path.Combine(Application.persistentDataPath, "model.xml"));
+		else model.SaveWeb();
 	}
 }
