@@ -223,6 +223,7 @@ public class LevelPointer
 				{
 					model = Model.getInstance();
 					model.currentLvlIndex = i;
+					Model.readLevelData(model.progress[i]);
 					// Sets the maximum completed index to the chosen level, which can lower it.
 					model.maxCompletedLvlIndex = i;
 					// New empty bird arrays so the chosen level does not start with previous
