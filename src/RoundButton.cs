@@ -77,18 +77,18 @@ public class RoundButton {
 		float yRatio = 0.04375f * Screen.height / 21;
 		float sizeRatio = Mathf.Min(xRatio, yRatio); 
 		
-		// These three buttons only draw the visible parts; clicking them does nothing.
+		// The click area is 250x42 scaled, larger than the 216x21 drawn parts, with coordinates
+		// relative to parentRect; drawn first, so it takes every click inside it.
+		if(GUI.Button(new Rect(rect.x,rect.y,250 * sizeRatio,42 * sizeRatio),string.Empty,GUIStyle.none))
+			callBack.Call(new object[0]);
+		
+		// These three buttons only draw the visible parts; the click area above takes their clicks.
 		if(GUI.Button(new Rect(rect.x,rect.y,8 * sizeRatio,21 * sizeRatio),string.Empty,btn1Current)){
 		}
         else if(GUI.Button(new Rect(rect.x + 8 * sizeRatio,rect.y,200 * sizeRatio,21 * sizeRatio),text,btn2Current)){
 		}
 		else if(GUI.Button(new Rect(rect.x + 8 * sizeRatio + 200 * sizeRatio,rect.y,8 * sizeRatio,21 * sizeRatio),string.Empty,btn3Current)){
 		}
-		
-		// The click area is 250x42 scaled, larger than the 216x21 drawn parts, with coordinates
-		// relative to parentRect.
-		if(GUI.Button(new Rect(rect.x,rect.y,250 * sizeRatio,42 * sizeRatio),string.Empty,GUIStyle.none))
-			callBack.Call(new object[0]);
 		
 		GUI.EndGroup();
 	}
