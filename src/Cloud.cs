@@ -23,9 +23,12 @@ public class Cloud : AbstractGameObject
 	
 	public virtual void Update()
 	{
-		// Flips speed negative once for objects spawned turned 180 degrees about y; the speed > 0
-		// check keeps it from flipping back every frame.
+		// Speed sign follows the facing: negative when turned 180 degrees about y, positive at 0.
 		if (transform.rotation.y * 180 == 180 && this.speed > 0)
+		{
+			this.speed = this.speed * -1;
+		}
+		else if (transform.rotation.y * 180 == 0 && this.speed < 0)
 		{
 			this.speed = this.speed * -1;
 		}
