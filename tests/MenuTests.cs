@@ -87,11 +87,11 @@ public class MenuTests : Play
 		Assert.Equal("MainMenu", Engine.Scene);
 	}
 
-	/// <summary>A round button takes clicks below its drawn label, inside its larger click area.</summary>
+	/// <summary>Clicks the middle of a round button's drawn label.</summary>
 	static void Upgrade(string text)
 	{
 		Rect r = Engine.Drawn.First(d => d.text == text).rect;
-		Engine.Click(r.x + 10, r.y + 30);
+		Engine.Click(r.x + r.width / 2, r.y + r.height / 2);
 	}
 
 	[Fact]
@@ -127,17 +127,22 @@ public class MenuTests : Play
 	{
 		Open("PlayMenu");
 		model.currentLvlIndex = model.maxCompletedLvlIndex = 3;
+		model.score = 120;
+		model.updatePoints = model.gunAmmo = 2;
+		model.progress[1].score = 50;
+		model.progress[1].updatePoints = model.progress[1].gunAmmo = 1;
 		model.progress[2].score = 200;
 		Click("Level Select");
 		Assert.Equal(21, Engine.Drawn.Count(d => d.kind == "Button" && (d.rect.width == 18 || d.rect.width == 50)));
-		Engine.Click(419, 361);
+		Engine.Click(424, 341);
 		Assert.True(Drawn(Texts.confirmation));
 		Click("Cancel");
 		Assert.False(Drawn(Texts.confirmation));
-		Engine.Click(419, 361);
+		Engine.Click(424, 341);
 		Click("Ok");
-		Assert.Equal(new[] { 0, 0, 0 }, new[] { model.currentLvlIndex, model.maxCompletedLvlIndex, model.progress[2].score });
-		Assert.Equal(0, PlayerPrefs.GetInt("currentLvlIndex"));
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { model.currentLvlIndex, model.maxCompletedLvlIndex, model.progress[2].score });
+		Assert.Equal(new object[] { 50, 1f, 1f }, new object[] { model.score, model.updatePoints, model.gunAmmo });
+		Assert.Equal(new[] { 1, 50, 1, 1 }, new[] { PlayerPrefs.GetInt("currentLvlIndex"), PlayerPrefs.GetInt("score"), PlayerPrefs.GetInt("updatePoints"), PlayerPrefs.GetInt("gunAmmo") });
 	}
 
 	[Fact]
@@ -224,9 +229,13 @@ public class MenuTests : Play
 	public void J10_BirdsAndCloudsCrossTheMenuAndAreReused()
 	{
 		Open("MainMenu", RuntimePlatform.Android);
-		Engine.Run(60);
-		Assert.InRange(Live<Cloud>().Length, 2, 20);
+		Engine.Run(100);
+		Cloud[] clouds = Live<Cloud>();
+		Assert.InRange(clouds.Length, 2, 20);
 		Assert.InRange(Live<BirdScript>().Length, 2, 20);
+		float[] before = clouds.Select(c => c.transform.position.x).ToArray();
+		Engine.Frame();
+		Assert.Contains(true, clouds.Select((c, i) => c.transform.position.x > before[i]));
 		Transform sun = Live<SunScript>().Single().transform;
 		Assert.Equal(new[] { 6.67f, 5f }, new[] { sun.position.x, sun.position.y }, (a, b) => System.Math.Abs(a - b) < 0.01f);
 		Assert.NotEqual(0, sun.eulerAngles.z);
