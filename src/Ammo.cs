@@ -51,7 +51,7 @@ public class Ammo : MonoBehaviour
 			speed = 0;
 		// Once hit, the shell stops and is removed only when its animation reaches the end,
 		// decrementing the in-air counter exactly then.
-		if ((birdCollided || trooperCollided) && _animator.GetCurrentAnimatorStateInfo(0).normalizedTime > _animator.GetCurrentAnimatorStateInfo(0).length - 0.01f)
+		if ((birdCollided || trooperCollided) && _animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 - 0.01f)
 		{
 			Model.ammoInTheAir -= 1;
 			Destroy(gameObject);

@@ -9,6 +9,7 @@ public class Banner : MonoBehaviour {
 	public Texture2D m_adTexture2;
 	
 	private int _bannerSize = 5;
+	private Texture2D _quadTexture;
 	
 	void Awake()
 	{
@@ -54,14 +55,22 @@ public class Banner : MonoBehaviour {
 	
 	
 	void DrawQuad(Rect position, Color color) {
-		// Creates a new texture each call, and OnGUI runs several times a frame.
-		Texture2D texture = new Texture2D(1, 1);
+		// Makes the texture on the first call only, as OnGUI runs several times a frame.
+		if (_quadTexture == null)
+			_quadTexture = new Texture2D(1, 1);
+		Texture2D texture = _quadTexture;
 		texture.SetPixel(0,0,color);
 		texture.Apply();
 		// Sets the shared skin's box background, so every later GUI.Box using that skin gets this
 		// color.
 		GUI.skin.box.normal.background = texture;
 		GUI.Box(position, GUIContent.none);
+	}
+	
+	// The event is static: a destroyed banner leaves it, so its handler is not kept and run later.
+	void OnDestroy()
+	{
+		MoreGamers.OnBannerReceived -= OnBannerReceivedHandler;
 	}
 	
 	private void OnBannerReceivedHandler(object sender, MG.Events.EventBannerArgs args)

@@ -56,8 +56,8 @@ public class Cloud : AbstractGameObject
 		SpriteRenderer spriteRenderer;
 		int randomCloud;
 		spriteRenderer = (SpriteRenderer) GetComponent(typeof(SpriteRenderer));
-		// The int overload of Random.Range excludes its upper bound, so this yields 1 to 10.
-		randomCloud = UnityEngine.Random.Range(1, 11);
+		// The int overload of Random.Range excludes its upper bound, so this yields 1 to 11.
+		randomCloud = UnityEngine.Random.Range(1, 12);
 		if (randomCloud == 1)
 		{
 			spriteRenderer.sprite = this.cloud1;

@@ -23,6 +23,7 @@ public class CreditdsGui : MonoBehaviour {
 	
 	Model model;
 	AudioManager audioManager;
+	bool _leaving;
 	
 	public GUIStyle textStyle;
 	
@@ -66,7 +67,7 @@ public class CreditdsGui : MonoBehaviour {
 		UIHelper.drawButton(30, 20, 70, 50, textStyle, Texts.creditsBack, onBackClick, false);
 
          // Escape (Android back) triggers the same path as the back button; OnGUI runs several
-         // times a frame, so this may fire more than once per press.
+         // times a frame, so onBackClick acts on the first call only.
          if(Input.GetKeyDown(KeyCode.Escape))
          {
             onBackClick();
@@ -118,7 +119,9 @@ public class CreditdsGui : MonoBehaviour {
 
 
 	private void  onBackClick (){
-		
+		// Escape is seen by every OnGUI pass of the frame; the screen is left once.
+		if (_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		// The click sound is started just before the scene changes, so it can be cut off by the
 		// load.
@@ -130,8 +133,8 @@ public class CreditdsGui : MonoBehaviour {
 	
 	public virtual  void OnApplicationQuit ()
 	{
-		// Writes model.xml under the data path on quit; Save uses the singleton, not this model
-		// reference.
-		model.Save(Path.Combine(Application.dataPath, "model.xml"));
+		// Writes model.xml under the persistent data path on quit; Save uses the singleton, not this
+		// model reference.
+		model.Save(Path.Combine(Application.persistentDataPath, "model.xml"));
 	}
 }

@@ -18,6 +18,7 @@ public class GameCompletedGUI : MonoBehaviour {
 	public GUIStyle textStyle2;
 	private Model model;
 	private AudioManager audioManager;
+	private bool _leaving;
 	
 	public GameCompletedGUI(){
 		textStyle = new GUIStyle();
@@ -106,6 +107,9 @@ public class GameCompletedGUI : MonoBehaviour {
 	}
 	
 	private void onBackClick(){
+		// Escape is seen by Update and by every OnGUI pass of the frame; the screen is left once.
+		if (_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		Application.LoadLevel("MainMenu");
 	}

@@ -38,6 +38,7 @@ public class Gui : MonoBehaviour
 
     private float _startTime;
     private bool soundToggle;
+    private bool _leaving;
 
     private AudioManager audioManager;
 
@@ -176,6 +177,9 @@ public class Gui : MonoBehaviour
 
     private void onBackClick()
     {
+        // Escape is seen by every OnGUI pass of the frame; the level is left once.
+        if (this._leaving) return;
+        this._leaving = true;
         this.audioManager.playClickSound();
         Application.LoadLevel("MainMenu");
     }

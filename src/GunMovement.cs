@@ -124,10 +124,7 @@ public class GunMovement : MonoBehaviour
 
             if (!_animator.GetCurrentAnimatorStateInfo(0).IsName("GunVictory"))
             {
-                // The step happens only when model.vibration is set. Otherwise the method returns
-                // every frame without moving, and GunVictory is never reached from that side.
-                if (model.vibration)
-                    _animator.Play("GunAlive", 0, _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + deffrency);
+                _animator.Play("GunAlive", 0, _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + deffrency);
                 return;
             }
         }
@@ -135,7 +132,6 @@ public class GunMovement : MonoBehaviour
         {
             if (!_animator.GetCurrentAnimatorStateInfo(0).IsName("GunVictory"))
             {
-                if(model.vibration)
                 _animator.Play("GunAlive", 0, _animator.GetCurrentAnimatorStateInfo(0).normalizedTime - deffrency);
                 return;
             }
@@ -287,7 +283,7 @@ public class GunMovement : MonoBehaviour
 
             if (angle > 0)
             {
-                if ((angle / 180 >= _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger) && (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger < _animator.GetCurrentAnimatorStateInfo(0).length))
+                if ((angle / 180 >= _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger) && (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger < 1))
                 {
                     _animator.Play("GunAlive", 0, _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger);
                 }
@@ -300,7 +296,7 @@ public class GunMovement : MonoBehaviour
             {
                 // A pointer below the gun on the left side (angle under -90) turns the gun toward
                 // 180 degrees. A pointer on the lower right turns it toward 0.
-                if ((angle < -90) && (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger < _animator.GetCurrentAnimatorStateInfo(0).length))
+                if ((angle < -90) && (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger < 1))
                 {
                     _animator.Play("GunAlive", 0, _animator.GetCurrentAnimatorStateInfo(0).normalizedTime + angleChanger);
                 }

@@ -16,7 +16,8 @@ public class HelpGui : MonoBehaviour {
 	private AudioManager audioManager;
 	public Texture2D m_adTexture2;
 	private int _bannerSize;
-	private bool _showAd;
+	private bool _showAd, _leaving;
+	private Texture2D _quadTexture;
 
 	public HelpGui(){
 		textStyle = new GUIStyle();
@@ -112,22 +113,24 @@ public class HelpGui : MonoBehaviour {
 				Application.OpenURL(Constants.m_URLToOpen);
 
 				if (GoogleAnalytics.instance){
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
 				}
 			}
 			else{
 				FOG.API.GoToURL(Constants.defaultURL);
 
 				if (GoogleAnalytics.instance){
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
 				}
 			}
 		}
 	}
 
 	void DrawQuad(Rect position, Color color) {
-		// Creates a new 1x1 texture on every call, so a new texture is allocated every OnGUI pass.
-		Texture2D texture = new Texture2D(1, 1);
+		// Makes the 1x1 texture on the first call only, not on every OnGUI pass.
+		if (_quadTexture == null)
+			_quadTexture = new Texture2D(1, 1);
+		Texture2D texture = _quadTexture;
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
 		// Changes the shared skin's box background, which also affects any other GUI.Box drawn
@@ -144,6 +147,9 @@ public class HelpGui : MonoBehaviour {
 	}
 	
 	private void onBackClick(){
+		// Escape is seen by Update and by every OnGUI pass of the frame; the screen is left once.
+		if (_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		Application.LoadLevel("MainMenu");
 	}
@@ -165,6 +171,6 @@ public class HelpGui : MonoBehaviour {
 	}
 	
 	public virtual void OnApplicationQuit(){
-		model.Save(System.IO.Path.Combine (Application.dataPath, "model.xml"));
+		model.Save(System.IO.Path.Combine (Application.persistentDataPath, "model.xml"));
 	}
 }

@@ -35,10 +35,9 @@ using UnityScript.Lang;
 		
 		groud = GameObject.Find("ground");
 		
-		// This write lands on the inspector-assigned model before it is replaced by the shared
-		// instance on the next line.
-		model.currentLevelPoints = 0;
+		// The shared instance is fetched first, so the level's points start again at 0.
 		model = Model.getInstance();
+		model.currentLevelPoints = 0;
 		
 		// currentLvlIndex must be a valid index into Model.levelsVOs, and the entry must be a
 		// LevelVO or levelVO ends up null.

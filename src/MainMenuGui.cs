@@ -116,7 +116,7 @@ public class MainMenuGui : MonoBehaviour
 				Application.OpenURL(Constants.m_URLToOpen);
 				if ((GoogleAnalytics.instance as UnityEngine.Object))
 				{
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
 				}
 			}
 			else
@@ -124,20 +124,24 @@ public class MainMenuGui : MonoBehaviour
 				FOG.API.GoToURL(Constants.defaultURL);
 				if ((GoogleAnalytics.instance as UnityEngine.Object))
 				{
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
 				}
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Allocates a new 1x1 texture on every call and changes the shared skin's box background,
+	/// Makes its 1x1 texture on the first call only and changes the shared skin's box background,
 	/// which other boxes drawn later also use.
 	/// </summary>
 	private void DrawQuad(UnityEngine.Rect position, UnityEngine.Color color)
 	{
 		UnityEngine.Texture2D texture;
-		texture = new UnityEngine.Texture2D(1, 1);
+		if (this._quadTexture == null)
+		{
+			this._quadTexture = new UnityEngine.Texture2D(1, 1);
+		}
+		texture = this._quadTexture;
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
 		GUI.skin.box.normal.background = texture;
@@ -155,6 +159,7 @@ public class MainMenuGui : MonoBehaviour
 	private object m_URLToOpen;
 	public Texture2D m_adTexture2;
 	private bool _showAd;
+	private UnityEngine.Texture2D _quadTexture;
 	private void onSoundClick()
 	{
 		// The toggle state is recomputed from model.volume on every OnGUI, so the volume values

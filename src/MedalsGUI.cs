@@ -42,6 +42,7 @@ public class MedalsGUI : MonoBehaviour {
 	private Model model;
 	private string _medalDiscriptionString;
 	private AudioManager audioManager;
+	private bool _leaving;
 	
 	public MedalsGUI(){
 		textStyle = new GUIStyle();
@@ -131,12 +132,15 @@ public class MedalsGUI : MonoBehaviour {
 	}
 	
 	private void onBackClick(){
+		// Escape is seen by every OnGUI pass of the frame; the screen is left once.
+		if (_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		// Unlike the other screens, Back from here goes to PlayMenu.
 		Application.LoadLevel("PlayMenu");
 	}
 	
 	public virtual void OnApplicationQuit(){
-		model.Save(System.IO.Path.Combine (Application.dataPath, "model.xml"));
+		model.Save(System.IO.Path.Combine (Application.persistentDataPath, "model.xml"));
 	}
 }

@@ -269,14 +269,18 @@ public class Model
 	{
 		var serializer = new XmlSerializer (typeof(Model));
 		Stream stream = new FileStream (path,FileMode.Open);
-		XmlReaderSettings settings = new XmlReaderSettings();
-		// A null resolver stops the reader from fetching external entities or DTDs while parsing
-		// the save file.
-		settings.XmlResolver = null;
-		XmlReader reader = XmlReader.Create(stream, settings);
-		// this is because this is a static function
-		_instance = serializer.Deserialize (reader) as Model;
-		stream.Close ();
+		try {
+			XmlReaderSettings settings = new XmlReaderSettings();
+			// A null resolver stops the reader from fetching external entities or DTDs while parsing
+			// the save file.
+			settings.XmlResolver = null;
+			XmlReader reader = XmlReader.Create(stream, settings);
+			// this is because this is a static function
+			_instance = serializer.Deserialize (reader) as Model;
+		} finally {
+			// Closed even when a corrupt file makes Deserialize throw, so the file is not left open.
+			stream.Close ();
+		}
 		// Always returns null; read the loaded data through getInstance afterwards.
 		return null;
 	}
@@ -311,17 +315,17 @@ public class Model
 		
 		// reset to defaults - in case something is missing in configs
 		reset();
-		// XmlAttributes
-		_instance.completeGame = bool.Parse( PlayerPrefs.GetString("completeGame") );
-		_instance.fourParaWhoAboutToLand = bool.Parse( PlayerPrefs.GetString("fourParaWhoAboutToLand") );
-		_instance.threeParaInRound = bool.Parse( PlayerPrefs.GetString("threeParaInRound") );
-		_instance.gunToTheMax = bool.Parse( PlayerPrefs.GetString("gunToTheMax") );
-		_instance.tenParaWithoutParachute = bool.Parse( PlayerPrefs.GetString("tenParaWithoutParachute") );
-		_instance.fiveParaBeforaHatch = bool.Parse( PlayerPrefs.GetString("fiveParaBeforaHatch") );
-		_instance.twKillsNoMiss = bool.Parse( PlayerPrefs.GetString("twKillsNoMiss") );
-		_instance.ohBirds = bool.Parse( PlayerPrefs.GetString("ohBirds") );
-		_instance.thParatroopers = bool.Parse( PlayerPrefs.GetString("thParatroopers") );
-		_instance.fbMedal = bool.Parse( PlayerPrefs.GetString("fbMedal") );
+		// XmlAttributes; a missing or unreadable key reads as false
+		bool.TryParse( PlayerPrefs.GetString("completeGame"), out _instance.completeGame );
+		bool.TryParse( PlayerPrefs.GetString("fourParaWhoAboutToLand"), out _instance.fourParaWhoAboutToLand );
+		bool.TryParse( PlayerPrefs.GetString("threeParaInRound"), out _instance.threeParaInRound );
+		bool.TryParse( PlayerPrefs.GetString("gunToTheMax"), out _instance.gunToTheMax );
+		bool.TryParse( PlayerPrefs.GetString("tenParaWithoutParachute"), out _instance.tenParaWithoutParachute );
+		bool.TryParse( PlayerPrefs.GetString("fiveParaBeforaHatch"), out _instance.fiveParaBeforaHatch );
+		bool.TryParse( PlayerPrefs.GetString("twKillsNoMiss"), out _instance.twKillsNoMiss );
+		bool.TryParse( PlayerPrefs.GetString("ohBirds"), out _instance.ohBirds );
+		bool.TryParse( PlayerPrefs.GetString("thParatroopers"), out _instance.thParatroopers );
+		bool.TryParse( PlayerPrefs.GetString("fbMedal"), out _instance.fbMedal );
 		
 		// max level to be able to jump
 		_instance.maxCompletedLvlIndex= PlayerPrefs.GetInt("maxCompletedLvlIndex");
@@ -333,10 +337,9 @@ public class Model
 		_instance.killedParatroopersBeforeHatchTotal = PlayerPrefs.GetInt("killedParatroopersBeforeHatchTotal");
 		_instance.killedParatroopersTotal = PlayerPrefs.GetInt("killedParatroopersTotal");
 		_instance.killedParatroopersWithouChuteTotal = PlayerPrefs.GetInt("killedParatroopersWithouChuteTotal");
-		// A missing float key reads as 0, so a fresh install without a prior SaveWeb comes up
-		// muted instead of at the default 1.
-		_instance.volume = PlayerPrefs.GetFloat("volume");
-		_instance.volumeMusic = PlayerPrefs.GetFloat("volumeMusic");
+		// A missing volume key reads as the default 1, so a fresh install is not muted.
+		_instance.volume = PlayerPrefs.GetFloat("volume", 1);
+		_instance.volumeMusic = PlayerPrefs.GetFloat("volumeMusic", 1);
 		
 		// upgrade options
 		_instance.gunFireRate = PlayerPrefs.GetInt("gunFireRate");

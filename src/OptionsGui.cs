@@ -18,7 +18,8 @@ public class OptionsGui : MonoBehaviour {
 	Texture2D m_adTexture;
 	public Texture2D m_adTexture2;
 	private int _bannerSize;
-	private bool _showAd;
+	private bool _showAd, _leaving;
+	private Texture2D _quadTexture;
 	
 	public OptionsGui(){
 		textStyle = new GUIStyle();
@@ -165,21 +166,24 @@ public class OptionsGui : MonoBehaviour {
 				Application.OpenURL(Constants.m_URLToOpen);
 
 				if (GoogleAnalytics.instance){
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
 				}
 			}
 			else{
 				FOG.API.GoToURL(Constants.defaultURL);
 
 				if (GoogleAnalytics.instance){
-					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
+					GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
 				}
 			}
 		}
 	}
 
 	void DrawQuad(Rect position, Color color) {
-		Texture2D texture = new Texture2D(1, 1);
+		// Makes the 1x1 texture on the first call only, not on every OnGUI pass.
+		if (_quadTexture == null)
+			_quadTexture = new Texture2D(1, 1);
+		Texture2D texture = _quadTexture;
 		texture.SetPixel(0, 0, color);
 		texture.Apply();
 		GUI.skin.box.normal.background = texture;
@@ -188,6 +192,9 @@ public class OptionsGui : MonoBehaviour {
 	
 	//BUTTON on CLICK
 	private void onBackClick(){
+		// Escape is seen by Update and by every OnGUI pass of the frame; the screen is left once.
+		if (_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		Application.LoadLevel("MainMenu");
 	}
@@ -246,7 +253,7 @@ public class OptionsGui : MonoBehaviour {
 	
 	public virtual void OnApplicationQuit(){
 		// Mobile builds save to persistentDataPath. All other platforms use SaveWeb, unlike the
-		// Help and Medals screens, which save under dataPath.
+		// Help and Medals screens, which always save model.xml.
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 			model.Save(System.IO.Path.Combine (Application.persistentDataPath, "model.xml"));
 		} else {

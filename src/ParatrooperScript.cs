@@ -256,6 +256,7 @@ using UnityScript.Lang;
 		if (indexOf(Model.rightBirds as Array, this) > -1) (Model.rightBirds as Array).RemoveAt(indexOf(Model.rightBirds as Array, this));
 		if (indexOf(Model.leftBirds as Array, this) > -1) (Model.leftBirds as Array).RemoveAt(indexOf(Model.leftBirds as Array, this));			
 		came = false;
+		_plantingMode = false;
 		_positionIndex = -1;
 	}
 	

@@ -82,8 +82,10 @@ public class PlayMenuGui : MonoBehaviour{
 	private bool _showMap = false;
 	
 	private bool _showAd = false;
+	private bool _leaving = false;
 	public Texture2D m_adTexture2;
 	private int _bannerSize= 5;
+	private Texture2D _quadTexture;
 
 	public virtual void Start(){
 		init();
@@ -133,7 +135,7 @@ public class PlayMenuGui : MonoBehaviour{
 		buttonTextStyle.fontSize = Mathf.Min(Screen.width,Screen.height-50) / 24;
 		placeButtons();
 		
-		if(Input.GetKeyDown(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape) && !_leaving){
 			audioManager.playClickSound();
 			OnApplicationQuit();
 			Application.LoadLevel("MainMenu");
@@ -170,18 +172,20 @@ public class PlayMenuGui : MonoBehaviour{
 		if(GUI.Button(rect,string.Empty,new GUIStyle())){
 			if(Constants.m_adTexture){
 				Application.OpenURL(Constants.m_URLToOpen);
-				if(GoogleAnalytics.instance) GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
+				if(GoogleAnalytics.instance) GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
 			}else{
 				FOG.API.GoToURL(Constants.defaultURL);
-				if(GoogleAnalytics.instance) GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Online", "Clicked");
+				if(GoogleAnalytics.instance) GoogleAnalytics.instance.RecordEvent("InternalAdsClicked", "InternalAds", "Offline", "Clicked");
 			}	
 		}
 	}
 	
 	private void DrawQuad(Rect position, Color color) {
-		// Creates a new 1x1 texture on each call. It also replaces the shared skin's box
+		// Makes its 1x1 texture on the first call only. It also replaces the shared skin's box
 		// background, so later GUI.Box calls use this colour.
-		Texture2D t = new Texture2D(1,1);
+		if(_quadTexture == null)
+			_quadTexture = new Texture2D(1,1);
+		Texture2D t = _quadTexture;
 		t.SetPixel(0, 0, color);
 		t.Apply();		
 		GUI.skin.box.normal.background = t;
@@ -300,6 +304,9 @@ public class PlayMenuGui : MonoBehaviour{
 	}
 	
 	private void onMainMenuClick(){
+		// Escape is seen by Update and by every OnGUI pass of the frame; the menu is left once.
+		if(_leaving) return;
+		_leaving = true;
 		audioManager.playClickSound();
 		OnApplicationQuit();
 		Application.LoadLevel("MainMenu");

@@ -14,9 +14,9 @@ using UnityEngine;
 	
 	public void Update () 
 	{
-		// Destroys itself just before the state's reported length is reached, so the animation
-		// plays once.
-		if (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= _animator.GetCurrentAnimatorStateInfo(0).length - 0.01f) Destroy(gameObject);
+		// Destroys itself just before normalizedTime reaches 1, the end of one play, so the
+		// animation plays once.
+		if (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1 - 0.01f) Destroy(gameObject);
 	}
 	
 	public void shoot()

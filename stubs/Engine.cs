@@ -237,8 +237,11 @@ namespace UnityEngine
 			return box is Collider2D ? ((Collider2D)box).bounds : ((Collider)box).bounds;
 		}
 
+		/// <summary>Each behaviour gets OnDestroy, then the object leaves the scene.</summary>
 		static void Remove(GameObject gameObject)
 		{
+			foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>())
+				Send(b, "OnDestroy");
 			gameObject.destroyed = true;
 			foreach (Component c in gameObject.components)
 				c.destroyed = true;

@@ -229,7 +229,7 @@ namespace UnityEngine
 
 		public static string GetString(string key) { return Get(key) ?? ""; }
 		public static int GetInt(string key) { return int.Parse(Get(key) ?? "0"); }
-		public static float GetFloat(string key) { return float.Parse(Get(key) ?? "0", System.Globalization.CultureInfo.InvariantCulture); }
+		public static float GetFloat(string key, float defaultValue = 0) { string value = Get(key); return value == null ? defaultValue : float.Parse(value, System.Globalization.CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 		public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }

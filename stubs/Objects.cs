@@ -188,12 +188,12 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// One layer, every clip a second long; next (when state A's clip ends, go to state B) stands for
-	/// the controller asset.
+	/// One layer, clips length seconds long (1 unless set); next (when state A's clip ends, go to state
+	/// B) stands for the controller asset.
 	/// </summary>
 	public class Animator : Component
 	{
-		public float speed = 1;
+		public float speed = 1, length = 1;
 		public string state = "";
 		public float normalizedTime;
 		public Dictionary<string, string> next = new Dictionary<string, string>();
@@ -216,12 +216,12 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
-			return new AnimatorStateInfo { name = state, normalizedTime = normalizedTime, length = 1 };
+			return new AnimatorStateInfo { name = state, normalizedTime = normalizedTime };
 		}
 
 		internal void Advance()
 		{
-			normalizedTime += Time.deltaTime * speed;
+			normalizedTime += Time.deltaTime * speed / length;
 			string following;
 			if (normalizedTime >= 1 && next.TryGetValue(state, out following))
 				Play(following, 0, 0);
@@ -231,7 +231,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string name;
-		public float normalizedTime, length;
+		public float normalizedTime;
 		public bool IsName(string stateName) { return name == stateName; }
 	}
 

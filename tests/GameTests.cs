@@ -90,14 +90,16 @@ public class GameTests : Play
 		Engine.Click(100, 100);
 		Ammo shell = Live<Ammo>().Single();
 		Assert.Equal(8, model.score);
-		Assert.Single(Live<ShootAnim>());
+		((Animator)Assert.Single(Live<ShootAnim>()).GetComponent(typeof(Animator))).length = 2;
 		Vector3 from = shell.transform.position;
 		Engine.Run(0.5f);
 		Vector3 to = shell.transform.position;
 		Assert.Equal(Gun.normalizedTime * 180, Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg, 1);
 		Engine.Run(1);
+		Assert.Single(Live<ShootAnim>());
+		Engine.Run(1);
 		Assert.Empty(Live<ShootAnim>());
-		Engine.Run(3);
+		Engine.Run(2);
 		Assert.False(shell);
 		Assert.Equal(0, Model.ammoInTheAir);
 	}

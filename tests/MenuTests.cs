@@ -9,9 +9,12 @@ public class MenuTests : Play
 	public void J1_MainMenuLoadsSavedProgressAndPlayOpensTheLevelMap()
 	{
 		Open("MainMenu");
+		Assert.Equal(1, model.volume);
 		model.currentLvlIndex = 2;
 		Engine.Press(KeyCode.Escape);
 		Assert.True(Engine.Quitted);
+		string prefs = Path.Combine(data, "PlayerPrefs.txt");
+		File.WriteAllLines(prefs, File.ReadAllLines(prefs).Where(l => !l.StartsWith("fbMedal=")));
 		Open("MainMenu");
 		Assert.Equal(2, model.currentLvlIndex);
 		Click(Texts.mainMenuPlay);
@@ -33,6 +36,7 @@ public class MenuTests : Play
 	public void J1_MainMenuButtons()
 	{
 		Open("MainMenu");
+		AssertFrameTextureKept();
 		Click(Texts.mainMenuCredits);
 		Engine.Click(400, 200);
 		Assert.Equal(2, Engine.Log.Count(l => l == "open " + Constants.defaultURL));
@@ -54,6 +58,7 @@ public class MenuTests : Play
 	public void J2_OptionsSetTheVolumesAndSaveAtOnce()
 	{
 		Open("OptionsMenu");
+		AssertFrameTextureKept();
 		Click(Texts.optionsMenuSound);
 		Assert.Equal(new[] { 0f, 0f }, new[] { PlayerPrefs.GetFloat("volume"), PlayerPrefs.GetFloat("volumeMusic") });
 		Click(Texts.optionsMenuMusic);
@@ -83,6 +88,7 @@ public class MenuTests : Play
 	{
 		Open("HelpMenu");
 		Assert.True(Drawn(Texts.helpText1) && Drawn("m_adTexture2"));
+		AssertFrameTextureKept();
 		Click(Texts.creditsBack);
 		Assert.Equal("MainMenu", Engine.Scene);
 	}
@@ -151,7 +157,7 @@ public class MenuTests : Play
 		Open("PlayMenu");
 		model.score = 120;
 		model.updatePoints = 2;
-		Engine.Frame();
+		AssertFrameTextureKept();
 		Assert.True(Drawn("120") && Drawn("2"));
 		Click("More Games");
 		Assert.Contains("open amzn://apps/android?s=Example%20Games%20Studio", Engine.Log);
@@ -185,7 +191,9 @@ public class MenuTests : Play
 	[Fact]
 	public void J7_MedalsShowEarnedAndLockedWithTheirDescriptions()
 	{
-		Open("PlayMenu");
+		Open("PlayMenu", RuntimePlatform.Android);
+		// A phone's install folder is not where progress is written.
+		Application.dataPath = Path.Combine(data, "install");
 		model.killedBirdsTotal = 100;
 		model.fbMedal = true;
 		Application.LoadLevel("MedalsMenu");
@@ -200,6 +208,11 @@ public class MenuTests : Play
 		Engine.Frame();
 		Engine.Frame();
 		Assert.True(Drawn(Texts.medalDiscription2));
+		Reopen("MainMenu", RuntimePlatform.Android);
+		Assert.True(model.ohBirds && model.fbMedal);
+		Application.LoadLevel("MedalsMenu");
+		Engine.Frame();
+		Engine.Frame();
 		Click(Texts.creditsBack);
 		Assert.Equal("PlayMenu", Engine.Scene);
 	}
@@ -207,8 +220,11 @@ public class MenuTests : Play
 	[Fact]
 	public void J8_CreditsShowRolesAndNames()
 	{
-		Open("CreditsMenu");
+		Open("CreditsMenu", RuntimePlatform.Android);
+		Application.dataPath = Path.Combine(data, "install");
 		Assert.True(Drawn(Texts.creditsPrograming) && Drawn(Texts.creditsProgrammer) && Drawn(Texts.creditsMusic));
+		Reopen("CreditsMenu", RuntimePlatform.Android);
+		Assert.True(File.Exists(Path.Combine(data, "model.xml")));
 		Engine.Press(KeyCode.Escape);
 		Assert.Equal("MainMenu", Engine.Scene);
 	}

@@ -39,6 +39,7 @@ public class PartTests : Play
 	public void P2_BannerOpensTheStoreUntilABannerArrives()
 	{
 		Open("GameCompletedScene");
+		AssertFrameTextureKept();
 		Engine.Click(480, 170);
 		Assert.Contains("open amzn://apps/android?s=Example%20Games", Engine.Log);
 		MoreGamers.OnBannerReceived(null, new MG.Events.EventBannerArgs { ClickURL = "http://ads.example/offer", Image = new Texture2D(1, 1) { name = "offer" } });

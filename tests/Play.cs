@@ -45,6 +45,14 @@ public abstract class Play : IDisposable
 		Engine.Frame();
 	}
 
+	/// <summary>The grey frame around a banner is drawn with the same texture on the next frame.</summary>
+	protected static void AssertFrameTextureKept()
+	{
+		Texture2D drawn = GUI.skin.box.normal.background;
+		Engine.Frame();
+		Assert.Same(drawn, GUI.skin.box.normal.background);
+	}
+
 	protected static bool Drawn(string text)
 	{
 		return Engine.Drawn.Any(d => d.text == text);
